@@ -46,6 +46,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
 			if (SpcfFactory.sFactory == null)
 			{
 				SpcfFactory.sFactory = new SpcfFactoryImpl();
+				Text.SpcfDateEnumImpl.Initialize();
+				Text.SpcfTimeEnumImpl.Initialize();
+				Text.SpcfDateTimeEnumImpl.Initialize();
 			}
 		}
 

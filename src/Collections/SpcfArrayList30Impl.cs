@@ -453,7 +453,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
         /// </summary>
         /// <typeparam name="S"></typeparam>
         [Serializable]
-        private class SpcfInternalListImpl<S> : List<S>, ICloneable
+        internal class SpcfInternalListImpl<S> : List<S>, ICloneable
         {
             /// <summary>
             /// A list that holds a single null reference element is rejected before searching.

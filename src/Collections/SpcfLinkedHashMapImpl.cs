@@ -73,6 +73,60 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
         }
 
 
+        /// <summary>
+        /// A new key goes to the end of the order; an existing key keeps its place and only its
+        /// value is replaced. Returns the value replaced, or default(V).
+        /// </summary>
+        public override V Add(K key, V val)
+        {
+            LinkedListNode<K> keyNode;
+            LinkedListNode<V> valNode = FindNodes(key, out keyNode);
+            V oldVal = mHashMap.Add(key, val);
+            if (valNode != null)
+            {
+                valNode.Value = val;
+            }
+            else
+            {
+                mKeyList.AddLast(key);
+                mValueList.AddLast(val);
+            }
+            return oldVal;
+        }
+
+        /// <summary>
+        /// Drops the key and its value from the map and from the order.
+        /// </summary>
+        public override V Remove(K key)
+        {
+            LinkedListNode<K> keyNode;
+            LinkedListNode<V> valNode = FindNodes(key, out keyNode);
+            V oldVal = mHashMap.Remove(key);
+            if (valNode != null)
+            {
+                mKeyList.Remove(keyNode);
+                mValueList.Remove(valNode);
+            }
+            return oldVal;
+        }
+
+        /// <summary>
+        /// The value node of key and, through keyNode, its key node; both null when key is absent.
+        /// </summary>
+        private LinkedListNode<V> FindNodes(K key, out LinkedListNode<K> keyNode)
+        {
+            keyNode = null;
+            if (!mHashMap.ContainsKey(key)) return null;
+            keyNode = mKeyList.First;
+            LinkedListNode<V> valNode = mValueList.First;
+            while (!EqualityComparer<K>.Default.Equals(keyNode.Value, key))
+            {
+                keyNode = keyNode.Next;
+                valNode = valNode.Next;
+            }
+            return valNode;
+        }
+
         public override void AddAll(CC.SpcfMap<K, V> map)
         {
             SpcfParamValidator.CheckIsNotNull(map, "map");
@@ -178,7 +232,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
         /// <summary>
         /// Order-sensitive: each element is added and the running sum multiplied by 31, so swapping
         /// two entries changes the result. Example with keys hashing to 1 then 2: (1*31+2)*31 =
-        /// 1023.
+        /// 1023. A null value counts as 0.
         /// </summary>
         public override int GetHashCode()
         {
@@ -191,7 +245,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
             while (keyNode != null && valNode != null)
             {
                 keyHash += keyNode.Value.GetHashCode();
-                valHash += valNode.Value.GetHashCode();
+                valHash += valNode.Value == null ? 0 : valNode.Value.GetHashCode();
 
                 keyHash *= HASH_CONST;
                 valHash *= HASH_CONST;

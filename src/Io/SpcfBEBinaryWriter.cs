@@ -6,7 +6,6 @@ using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Portability.Io;
 using Intuit.Spc.Foundations.Portability.Text;
 using Intuit.Spc.Foundations.Portability.Threading;
-using Intuit.Spc.Foundations.Portability.Time;
 using Intuit.Spc.Foundations.PortabilitySpecific.Text;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Io

@@ -16,8 +16,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
         {
             // "R" is the RFC 1123 pattern and "s" the sortable ISO 8601 pattern, both
             // culture-invariant.
-            RFC1123 = new SpcfDateTimeEnumImpl("R");
-            ISO8601 = new SpcfDateTimeEnumImpl("s");
+            Rfc1123 = new SpcfDateTimeEnumImpl("R");
+            Iso8601 = new SpcfDateTimeEnumImpl("s");
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Portability.Io.Zip;
-using Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip.ThirdParty.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip
 {
@@ -41,7 +41,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip
             SpcfParamValidator.CheckIsNotNull(buffer, "buffer");
             try
             {
-                mPlatformSpecific.Update(buffer, off, len);
+                mPlatformSpecific.Update(new ArraySegment<byte>(buffer, off, len));
             }
             catch (ArgumentOutOfRangeException e)
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip.ThirdParty.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip
 {

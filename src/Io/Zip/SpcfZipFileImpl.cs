@@ -9,7 +9,7 @@ using Intuit.Spc.Foundations.Portability.Io.Zip;
 using Intuit.Spc.Foundations.PortabilitySpecific;
 using Intuit.Spc.Foundations.PortabilitySpecific.Collections;
 using Intuit.Spc.Foundations.PortabilitySpecific.Io;
-using Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip.ThirdParty.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip
 {

@@ -1,4 +1,5 @@
 using System;
+using ICSharpCode.SharpZipLib.Core;
 using Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip.ThirdParty.Zip;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip.ThirdParty.Core

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Intuit.Spc.Foundations.Portability.Collections
+{
+    /// <summary>
+    /// Orders the elements of sorted collections.
+    /// </summary>
+    public interface ISpcfComparator<T> : IComparer<T>
+    {
+    }
+}
