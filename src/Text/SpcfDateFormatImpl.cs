@@ -368,12 +368,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
 		}
 
 		//ISO8601
-		private int CompileISO8601PatternForParsing(ref string dateTimeText)
+		private int CompileISO8601PatternForParsing(ref string dateTimeText, out string parsePattern)
 		{
 			// Chooses the exact pattern from the length of the text before the first '.'; for
 			// example, "yyyy-MM-ddTHH:mm:ssZ" is 20 characters. On success it cuts the fraction
-			// off dateTimeText, stores the chosen pattern in mCompiledPattern and returns the
-			// milliseconds.
+			// off dateTimeText, hands the chosen pattern back in parsePattern, leaving the
+			// compiled pattern for Format as it is, and returns the milliseconds.
 			string dt = dateTimeText;
 			string s = null;
 			int mssecs = dateTimeText.IndexOf('.');
@@ -448,7 +448,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
             {
                     throw new SpcfFormatException("Not a valid SPC-F supported ISO8601 formatted date-time string.");
 			}
-			mCompiledPattern = pattern.ToString();
+			parsePattern = pattern.ToString();
 			return milli;
 		}
 
@@ -460,17 +460,18 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
 			try
 			{
 				string dateTimeText = text;
+				string parsePattern = mCompiledPattern;
 				int milliseconds = 0; //Only iso8601 is supporting the string with milliseconds 
 				// Only the s and S patterns accept a fractional part. Every other pattern is
 				// parsed exactly as compiled.
 				if (mUserPattern == "s" || mUserPattern == "S")
 				{
-					milliseconds= CompileISO8601PatternForParsing(ref dateTimeText);
+					milliseconds= CompileISO8601PatternForParsing(ref dateTimeText, out parsePattern);
 				}
 				// With NoCurrentDateDefault, text without a date part yields year 1, month 1, day
 				// 1 instead of today's date.
 				System.DateTime specificDate = System.DateTime.ParseExact(dateTimeText,
-															   mCompiledPattern,
+															   parsePattern,
 															   mLocale,
 															   System.Globalization.DateTimeStyles.AllowLeadingWhite |
 															   System.Globalization.DateTimeStyles.AllowTrailingWhite |
