@@ -43,7 +43,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io.Zip
             {
                 mPlatformSpecific.Update(new ArraySegment<byte>(buffer, off, len));
             }
-            catch (ArgumentOutOfRangeException e)
+            catch (ArgumentException e)
             {
                 // An out-of-range offset or length is reported as an index-out-of-bounds error.
                 throw new SpcfIndexOutOfBoundsException(e);
