@@ -201,8 +201,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Net
 
         public override int Port
         {
-            // The port held by the builder. When -1 was passed at construction, this is the scheme
-            // default rather than -1.
+            // The port held by the builder. When -1 was passed at construction, this stays -1, as
+            // for a URL without a port; DefaultPort gives the scheme's port.
             get { return mPlatformSpecific.Port; }
         }
 
