@@ -355,6 +355,11 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.Equal("b", queue.Dequeue());
             Assert.True(queue.Contains("c"));
             Assert.Equal(2, queue.Size);
+            Assert.True(queue.Add("d"));
+            Assert.False(queue.AddAll(Spcf.Factory.CreateHashSet<string>()));
+            Assert.Equal(new[] { "a", "c", "d" }, queue.ToArray(new string[0]));
+            queue.Clear();
+            Assert.Equal(0, queue.Size);
         }
 
         [Fact]
@@ -369,6 +374,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             foreach (string s in new[] { "a", "b", "a", "c" }) sized.Push(s);
             Assert.True(sized.Remove("a"));
             Assert.Equal(new[] { "c", "b", "a" }, sized.ToList());
+            Assert.True(sized.Contains("b"));
+            Assert.True(sized.AddAll(stack));
+            Assert.Equal(new object[] { "a", "b", "c", "b", "a" }, sized.ToArray());
+            sized.Clear();
+            Assert.True(sized.Add("z"));
+            Assert.Equal(1, sized.Size);
         }
 
         [Fact]

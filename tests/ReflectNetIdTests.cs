@@ -144,6 +144,43 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
         }
 
         [Fact]
+        public void ListsMembers()
+        {
+            SpcfClass square = Spcf.Factory.CreateClass(typeof(Square));
+            Assert.Equal(2, square.Constructors.Length);
+            Assert.Equal(2, square.DeclaredConstructors.Length);
+            Assert.IsType<Square>(square.GetDeclaredConstructor(new Type[0]).Invoke(new object[0]));
+            Assert.Equal(4.0, ((Square)square.CreateInstanceOfEncapsulatedClass(new object[] { 4.0 }, new[] { typeof(double) })).Side);
+            Assert.Equal(new[] { "Side" }, Array.ConvertAll(square.Fields, f => ((Reflect.SpcfFieldImpl)f).ToSpecific().Name));
+            Assert.Equal(2, square.GetFields(true).Length);
+            Assert.Equal(2, square.DeclaredFields.Length);
+            Assert.NotNull(square.GetDeclaredField("mHidden"));
+            Assert.Equal(2, square.Properties.Length);
+            Assert.Single(square.DeclaredProperties);
+            Assert.Equal(2, square.GetProperties(true).Length);
+            Assert.NotNull(square.GetDeclaredProperty("Name"));
+            Assert.NotNull(square.GetProperty("Name", false));
+            Assert.True(square.HasProperty("Label", false));
+            Assert.Contains(square.Methods, m => ((Reflect.SpcfMethodImpl)m).ToSpecific().Name == "Twice");
+            Assert.Contains(square.GetMethods(true), m => ((Reflect.SpcfMethodImpl)m).ToSpecific().Name == "MemberwiseClone");
+            Assert.DoesNotContain(square.DeclaredMethods, m => ((Reflect.SpcfMethodImpl)m).ToSpecific().Name == "ToString");
+            Assert.NotNull(square.GetDeclaredMethod("Area", new Type[0]));
+            Assert.NotNull(square.GetDeclaredMethod("area", new Type[0], true));
+            Assert.NotNull(square.GetMethod("MemberwiseClone", true, new Type[0]));
+            Assert.NotNull(square.GetMethod("memberwiseClone", true, new Type[0], true));
+            Assert.Null(square.DeclaringClass);
+            Assert.Equal(typeof(ClassTests), Spcf.Factory.CreateClass(typeof(Nested)).DeclaringClass.EncapsulatedType);
+            Assert.Equal(new[] { "System.String" }, Spcf.Factory.CreateClass(typeof(System.Collections.Generic.List<string>)).TypeParameters);
+            Assert.True(square.IsSubclassOf(typeof(BaseShape)));
+            Assert.True(square.IsSameOrSubclassOf(square));
+            Assert.Equal(SquareName, square.ToString());
+        }
+
+        private class Nested
+        {
+        }
+
+        [Fact]
         public void StaticEntryPointsFindTypesByName()
         {
             Assert.Equal(typeof(Square), SpcfClass.GetType(Library, SquareName, false));

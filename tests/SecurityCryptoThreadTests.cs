@@ -214,6 +214,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             SpcfSystem system = Spcf.Factory.CreateSystem();
             Assert.Equal(Environment.Version.ToString(), system.PlatformVersionString);
             Assert.Equal(system.PlatformVersionString, SpcfSystem.RunningAsPlatformVersionString);
+            Assert.NotNull(Spcf.Factory.CreateArraysUtil());
+            Assert.NotNull(Spcf.Factory.CreateMath());
+            Assert.NotNull(Spcf.Factory.CreateStringUtil());
         }
     }
 }
