@@ -278,6 +278,15 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             clone.Add("fig", 20);
             Assert.Equal(2, map.GetItem("fig"));
             Assert.Equal(new[] { 30, 20, 4 }, clone.ValueList.ToList());
+            map.AddAll(clone);
+            clone.Add("plum", 5);
+            map.AddAll(clone);
+            Assert.Equal(new[] { "pear", "fig", "kiwi", "plum" }, map.KeyList.ToList());
+            Assert.Equal(new[] { 30, 20, 4, 5 }, map.ValueList.ToList());
+            Assert.True(map.ContainsKey("plum") && map.ContainsValue(20));
+            map.Clear();
+            Assert.Empty(map.KeyList);
+            Assert.Equal(0, map.Size);
         }
 
         [Fact]
