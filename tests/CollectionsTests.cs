@@ -309,6 +309,23 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
         }
 
         [Fact]
+        public void MapEqualityIsSymmetricWithALinkedHashMap()
+        {
+            SpcfHashMap<string, int> hash = Spcf.Factory.CreateHashMap<string, int>();
+            SpcfTreeMap<string, int> tree = Spcf.Factory.CreateTreeMap<string, int>();
+            SpcfLinkedHashMap<string, int> linked = Spcf.Factory.CreateLinkedHashMap<string, int>();
+            foreach (SpcfMap<string, int> map in new SpcfMap<string, int>[] { hash, tree, linked })
+            {
+                map.Add("x", 1);
+                map.Add("y", 2);
+            }
+            Assert.Equal(linked.Equals(hash), hash.Equals(linked));
+            Assert.Equal(linked.Equals(tree), tree.Equals(linked));
+            Assert.True(hash.Equals(tree) && tree.Equals(hash));
+            Assert.Equal(hash.GetHashCode(), tree.GetHashCode());
+        }
+
+        [Fact]
         public void TreeMapKeepsKeysSorted()
         {
             SpcfTreeMap<string, int> map = Spcf.Factory.CreateTreeMap<string, int>();

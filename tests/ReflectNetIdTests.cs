@@ -207,6 +207,14 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
         }
 
         [Fact]
+        public void GetClassNameGivesTheRuntimeTypesFullName()
+        {
+            Assert.Equal("System.String", SpcfClass.GetClassName("abc"));
+            Assert.Equal(typeof(System.Collections.Generic.List<int>).FullName, SpcfClass.GetClassName(new System.Collections.Generic.List<int>()));
+            Assert.Throws<SpcfArgumentNullException>(() => SpcfClass.GetClassName(null));
+        }
+
+        [Fact]
         public void ResolverTranslatesPortableNames()
         {
             SpcfPortabilityResolver resolver = Spcf.Factory.CreatePortabilityResolver();

@@ -151,6 +151,30 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
         }
 
         [Fact]
+        public void PrincipalsWithEqualRoleListsAreEqual()
+        {
+            SpcfList<SpcfRole> roles = Spcf.Factory.CreateArrayList<SpcfRole>();
+            SpcfList<SpcfRole> same = Spcf.Factory.CreateArrayList<SpcfRole>();
+            SpcfList<SpcfRole> swapped = Spcf.Factory.CreateArrayList<SpcfRole>();
+            foreach (string name in new[] { "admin", "user" })
+            {
+                roles.Add(Spcf.Factory.CreateRole(name));
+                same.Add(Spcf.Factory.CreateRole(name));
+                swapped.Add(0, Spcf.Factory.CreateRole(name));
+            }
+            SpcfPrincipal alice = Spcf.Factory.CreatePrincipal("42", "corp", "alice", roles);
+            SpcfPrincipal copy = Spcf.Factory.CreatePrincipal("42", "corp", "alice", same);
+            Assert.Equal(alice, copy);
+            Assert.Equal(alice.GetHashCode(), copy.GetHashCode());
+            Assert.Contains(copy, new HashSet<SpcfPrincipal> { alice });
+
+            Assert.Equal(roles.GetHashCode(), same.GetHashCode());
+            Assert.NotEqual(roles, swapped);
+            same.RemoveAt(1);
+            Assert.NotEqual(roles, same);
+        }
+
+        [Fact]
         public void StrategyHandsBackTheCurrentPrincipal()
         {
             SpcfPrincipal bob = Spcf.Factory.CreatePrincipal("7", "realm", "bob", Spcf.Factory.CreateArrayList<SpcfRole>());

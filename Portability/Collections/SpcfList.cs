@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 
 namespace Intuit.Spc.Foundations.Portability.Collections
 {
     /// <summary>
-    /// An ordered collection whose elements are reached by index.
+    /// An ordered collection whose elements are reached by index. Two lists are equal when they
+    /// hold equal items in the same order, whatever their kind, and equal lists have equal hash
+    /// codes.
     /// </summary>
     [Serializable]
     public abstract class SpcfList<T> : SpcfCollection<T>
@@ -17,6 +20,33 @@ namespace Intuit.Spc.Foundations.Portability.Collections
         public abstract void RemoveAt(int index);
 
         public abstract int IndexOf(T obj);
+
+        public override bool Equals(object o)
+        {
+            if (o == this) return true;
+            SpcfList<T> other = o as SpcfList<T>;
+            if (other == null || other.Size != Size) return false;
+            for (int i = 0; i < Size; i++)
+            {
+                if (!EqualityComparer<T>.Default.Equals(GetItem(i), other.GetItem(i))) return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Each item's hash is added in order and the running sum multiplied by 31 first; a null
+        /// item hashes as 0.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            int hash = 1;
+            for (int i = 0; i < Size; i++)
+            {
+                T item = GetItem(i);
+                hash = hash * 31 + (item == null ? 0 : item.GetHashCode());
+            }
+            return hash;
+        }
     }
 
     /// <summary>

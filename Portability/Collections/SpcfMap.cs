@@ -5,7 +5,8 @@ namespace Intuit.Spc.Foundations.Portability.Collections
 {
     /// <summary>
     /// Maps keys to values. Two maps are equal when they hold the same key/value pairs, whatever
-    /// their kind or order, and equal maps have equal hash codes.
+    /// their kind or order, and equal maps have equal hash codes; a linked hash map's own Equals
+    /// decides whenever one of the two is a linked hash map.
     /// </summary>
     [Serializable]
     public abstract class SpcfMap<K, V>
@@ -41,6 +42,7 @@ namespace Intuit.Spc.Foundations.Portability.Collections
             if (o == this) return true;
             SpcfMap<K, V> other = o as SpcfMap<K, V>;
             if (other == null || other.Size != Size) return false;
+            if (other is SpcfLinkedHashMap<K, V> && !(this is SpcfLinkedHashMap<K, V>)) return other.Equals(this);
             foreach (K key in KeyList)
             {
                 if (!other.ContainsKey(key)) return false;

@@ -130,6 +130,14 @@ namespace Intuit.Spc.Foundations.Portability.Reflect
             return Helper.DoGetFullName(c);
         }
 
+        /// <summary>
+        /// The full name of o's runtime type.
+        /// </summary>
+        public static String GetClassName(Object o)
+        {
+            return Helper.GetClassNameForObject(o);
+        }
+
         public abstract Object EncapsulatedClassType { get; set; }
         public abstract Type EncapsulatedType { get; set; }
         public abstract String FullName { get; }
