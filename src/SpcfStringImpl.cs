@@ -319,13 +319,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
 
             try
             {
-                Regex r = new Regex(regex);
+                // Anchored at both ends, so "abc" matches "a|abc", and against "b" it fails.
+                Regex r = new Regex(@"\A(?:" + regex + @")\z");
                 string s = this.ToString();
                 Match m = r.Match(s);
-                // Match finds the leftmost match, not one anchored at the start. The test asks
-                // that it succeed and cover as many characters as the whole string. Only a match
-                // starting at 0 can do that, so the whole string must match. "abc" against "b"
-                // fails, because the match length 1 is not 3.
                 return m.Success && m.Length == s.Length;
             }
             catch (ArgumentException e)
@@ -512,11 +509,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
 
             try
             {
-                // ExplicitCapture makes unnamed groups non-capturing, so only named groups
-                // "(?<n>...)" are numbered, and "$1" in the replacement refers to a named group or
-                // is copied literally. Changing this option changes what existing replacement
-                // strings produce.
-                Regex r = new Regex(regex, RegexOptions.ExplicitCapture);
+                // Unnamed groups capture, so "$1" in the replacement refers to the first group.
+                Regex r = new Regex(regex);
                 // The result is built as a new string and then written back with Replace(string),
                 // so this buffer is changed in place, and the method returns this same object, not
                 // a copy.
@@ -544,7 +538,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
             {
                 // The same options as ReplaceAll, so both methods read a replacement string in the
                 // same way. The count 1 limits the change to the leftmost match.
-                Regex r = new Regex(regex, RegexOptions.ExplicitCapture);
+                Regex r = new Regex(regex);
                 string s = r.Replace(mStringBuilder.ToString(), replacement, 1);
                 return Replace(s);
             }
@@ -968,10 +962,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
         /// <returns>SpcfString delete(int start, int end)</returns>
         public override SpcfString Delete(int start, int end)
         {
-            // Start must point at an existing character, so an empty buffer always throws here.
+            // Start may equal the length, so Delete(0, Length) clears even an empty buffer.
             // End may be past the length; only start > end is an error. Start == end is allowed
             // and removes nothing.
-            if (start < 0 || start > end || start >= mStringBuilder.Length)
+            if (start < 0 || start > end || start > mStringBuilder.Length)
                 throw new SpcfIndexOutOfBoundsException();
 
             // End is clamped to the length instead of rejected, so Delete(1, 1000) on "abc" leaves
@@ -995,9 +989,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
             if (str == null)
                 throw new SpcfNullPointerException();
 
-            // A start equal to the length is rejected, so this can't be used to append at the end,
-            // even on an empty buffer, where every start fails.
-            if (start < 0 || start > end || start >= mStringBuilder.Length)
+            // A start equal to the length is allowed, so this appends at the end, even on an
+            // empty buffer.
+            if (start < 0 || start > end || start > mStringBuilder.Length)
                 throw new SpcfIndexOutOfBoundsException();
 
             // Delete runs first so the insert lands at the same start index. Delete clamps end to

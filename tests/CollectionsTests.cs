@@ -97,6 +97,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             list.SetItem(1, "c");
             list.RemoveAt(0);
             list.Remove("c");
+            Assert.False(list.Remove("absent"));
             list.Clear();
             Assert.Equal(new[] { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Add,
                 NotifyCollectionChangedAction.Replace, NotifyCollectionChangedAction.Remove,

@@ -2,6 +2,7 @@ using System;
 using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Portability.Net;
 using Intuit.Spc.Foundations.Portability.Reflect;
+using Intuit.Spc.Foundations.PortabilitySpecific.Reflect;
 using Xunit;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
@@ -90,6 +91,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.Equal(typeof(BaseShape), square.SuperClass.EncapsulatedType);
             Assert.Equal(typeof(IShape), Assert.Single(square.Interfaces).EncapsulatedType);
             Assert.Equal(typeof(IShape), square.GetInterface("IShape").EncapsulatedType);
+            Assert.Null(square.GetInterface("IDisposable"));
             SpcfClass shape = Spcf.Factory.CreateClass(typeof(BaseShape));
             Assert.True(square.IsSubclassOf(shape));
             Assert.True(square.IsSameOrSubclassOf(typeof(Square)));
@@ -185,6 +187,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
         {
             Assert.Equal(typeof(Square), SpcfClass.GetType(Library, SquareName, false));
             Assert.Equal(typeof(Square), SpcfClass.GetType(Library, "intuit.spc.foundations.portabilitySpecific.tests.Square", true));
+            Assert.Same(typeof(Square).Assembly, SpcfClassImpl.GetAssembly(typeof(Square).Assembly.Location));
             Assert.IsType<Square>(SpcfClass.CreateInstanceFromName(Library, SquareName, false));
             Assert.Equal(14, SpcfClass.InvokeMethod(Library, SquareName, "twice", new object[] { 7 }, true));
             Assert.Equal(14, SpcfClass.InvokeMethod(Library, SquareName, "Twice", new object[] { 7 }, new[] { "System.Int32" }, false));

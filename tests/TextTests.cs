@@ -3,6 +3,7 @@ using Intuit.Spc.Foundations.Portability;
 using Intuit.Spc.Foundations.Portability.Text;
 using Intuit.Spc.Foundations.Portability.Text.RegularExpressions;
 using Intuit.Spc.Foundations.Portability.Util;
+using Intuit.Spc.Foundations.PortabilitySpecific.Text.RegularExpressions;
 using Xunit;
 
 namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
@@ -41,6 +42,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.Equal("ZX", sb.ToString());
             sb.Length = 3;
             Assert.Equal("ZX\0", sb.ToString());
+            Assert.Equal("ZX\0!", sb.Delete(3, 3).Replace(3, 3, "!").ToString());
+            Assert.Equal("", Spcf.Factory.CreateStringBuilder("").Delete(0, 0).ToString());
             SpcfStringBuilder sized = Spcf.Factory.CreateStringBuilder(32);
             Assert.True(sized.Capacity >= 32);
             Assert.Equal(0, sized.Length);
@@ -59,10 +62,13 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.Equal(new[] { "b", "a;c" }, sb.Split("[,;]", 2));
             Assert.True(sb.Matches("[a-c,;]+"));
             Assert.False(sb.Matches("b"));
+            Assert.True(sb.Matches("b|b,a;c"));
             sb.ReplaceFirst("[a-c]", "x");
             Assert.Equal("x,a;c", sb.ToString());
             sb.ReplaceAll("[a-c]", "y").ToUpperCase();
             Assert.Equal("X,Y;Y", sb.ToString());
+            Assert.Equal("Y,X;Y", sb.ReplaceFirst("(X),(Y)", "$2,$1").ToString());
+            Assert.Equal("X,Y;Y", sb.ReplaceAll("(Y),(X)", "$2,$1").ToString());
             sb.ToLowerCase(new SpcfLocaleInfo("en-US"));
             Assert.Equal("x,y;y", sb.ToString());
             char[] chars = new char[3];
@@ -238,6 +244,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.Equal(Date, format.Parse("2024-01-15T10:30:45.123Z"));
             Assert.Equal("2024-01-15T10:30:45.123Z", format.Format(Date));
             Assert.Equal(Spcf.Factory.CreateCalendar(2024, 1, 15, 10, 30, 0, 0), format.Parse("2024-01-15T10:30Z"));
+            Assert.Equal(Spcf.Factory.CreateCalendar(2024, 1, 15, 10, 30, 45, 500), format.Parse("2024-01-15T10:30:45.5Z"));
+            Assert.Equal(Date, format.Parse("2024-01-15T10:30:45.123456Z"));
+            Assert.Equal("2024-01-15T10:30:45.005Z", format.Format(Spcf.Factory.CreateCalendar(2024, 1, 15, 10, 30, 45, 5)));
             Assert.Throws<SpcfFormatException>(() => format.Parse("2024-01-15 10:30"));
         }
 
@@ -288,7 +297,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.True(Spcf.Factory.CreateRegexPattern(@"[\p{Digit}_]+\P{Space}\p{XDigit}").Matcher("1_2xF").Matches());
             Assert.True(Spcf.Factory.CreateRegexPattern(@"\p{Lower}\p{Upper}\p{Alnum}\p{Blank}\p{Cntrl}").Matcher("aB1\t\u0001").Matches());
             Assert.True(Spcf.Factory.CreateRegexPattern(@"\p{ASCII}\p{Graph}\p{Print}\\p{Alpha}\p{L}").Matcher("~! \\p{Alpha}é").Matches());
-            Assert.Equal(@"[a-zA-Z]\\p{Digit}", Spcf.Factory.CreateRegexPattern(@"\p{Alpha}\\p{Digit}").Regex);
+            SpcfPattern rewritten = Spcf.Factory.CreateRegexPattern(@"\p{Alpha}\\p{Digit}");
+            Assert.Equal(@"[a-zA-Z]\\p{Digit}", ((SpcfPatternImpl)rewritten).ToSpecific().ToString());
         }
 
         [Fact]

@@ -386,10 +386,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
         /// <returns></returns>
         public override bool Remove(T obj)
         {
-            // The index is taken before Remove, because the element is gone afterwards. It is -1
-            // when the element is absent.
+            // The index is taken before Remove, because the element is gone afterwards. An absent
+            // element removes nothing and raises no event.
             int elementIndex = mThirdPartyList.IndexOf(obj);
             bool rc = mThirdPartyList.Remove(obj);
+            if (!rc)
+                return rc;
 
             if (CollectionChanged != null)
             {

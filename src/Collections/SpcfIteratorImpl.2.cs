@@ -32,14 +32,13 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 
 			try
 			{
-				// Primes the enumerator so Current already points at the first element. Any
-				// exception here is swallowed and leaves mHasNextElement false, so an enumerator
-				// that fails at once reads as empty.
+				// Primes the enumerator so Current already points at the first element. A
+				// collection changed under it is reported as in Next; other failures pass through.
 				mHasNextElement = mThirdPartyIterator.MoveNext();
 			}
-			catch
+			catch (System.InvalidOperationException invalidOperationEx)
 			{
-
+				throw new SpcfConcurrentModificationException(invalidOperationEx);
 			}
 		}
 

@@ -279,9 +279,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 			{
 			    lock (mMutex)
 			    {
-			    	// Sets the strategy on this wrapper's base, not on mPortableList, which keeps
+			    	// Sets the strategy on this wrapper's base and on mPortableList, which keeps
 			    	// its own strategies for Search and Sort.
 			    	base.SearchStrategy = value;
+			    	mPortableList.SearchStrategy = value;
                 }
 			}
 		}
@@ -293,8 +294,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 			{
 			    lock (mMutex)
 			    {
-			        // Same as SearchStrategy: the wrapped list's sort strategy is left unchanged.
+			        // Same as SearchStrategy: the wrapped list gets the sort strategy too.
 			        base.SortStrategy = value;
+			        mPortableList.SortStrategy = value;
                 }
 			}
 		}

@@ -157,6 +157,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
 					return (byte) b;
 				}
 			}
+            catch(System.IO.IOException ioEx)
+            {
+                throw new SpcfIOException(ioEx);
+            }
             catch(NotSupportedException nse)
             {
                 throw new SpcfInvalidOperationException(nse);

@@ -170,8 +170,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
          try
          {
             String libraryName = library;
-            // The stripped libraryName is not used below. The qualified name is built from library
-            // exactly as given.
+            // The qualified name is built from the library name less its ".dll" suffix.
             if (libraryName.EndsWith(".dll") || libraryName.EndsWith(".Dll"))
             {
                libraryName = libraryName.Substring(0, libraryName.Length - 4);
@@ -180,7 +179,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
             // CreateQualifiedName gives "className, library". Type.GetType then loads the assembly
             // by that name and returns null if the type is missing. A missing assembly file raises
             // FileNotFoundException instead.
-            String qualifiedName = Assembly.CreateQualifiedName(library,
+            String qualifiedName = Assembly.CreateQualifiedName(libraryName,
                className);
             Type aType = Type.GetType(qualifiedName);
             if (aType != null)
@@ -188,11 +187,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
                return aType;
             }
          }
-         catch (System.IO.FileNotFoundException ee)
+         catch (System.IO.FileNotFoundException)
          {
-            // When the assembly file is missing, the error is thrown at once and the GetAssembly
-            // fallback below is never tried.
-            throw new SpcfClassNotFoundException(library, className, ee);
+            // When the assembly is not found by name, the GetAssembly fallback below is tried.
          }
 
          try
@@ -287,8 +284,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
          // first try simple name
          try
          {
-            // Assembly.Load by display name either returns an assembly or throws. Any failure here
-            // raises at once, so the LoadFrom attempts below run only if Load returns null.
+            // Assembly.Load by display name either returns an assembly or throws. A failure here
+            // goes on to the LoadFrom attempts below.
             asm = Assembly.Load(simpleName);
             if (asm != null)
             {
@@ -296,9 +293,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
                return asm;
             }
          }
-         catch (Exception e)
+         catch (Exception)
          {
-            throw new SpcfClassNotFoundException(simpleName, "", e);
          }
 
          // then try loading from the file name
@@ -311,9 +307,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
                return asm;
             }
          }
-         catch (Exception e)
+         catch (Exception)
          {
-            throw new SpcfClassNotFoundException(asmName, "", e);
+            // goes on to the directory of the executing assembly
          }
 
          try
@@ -1382,9 +1378,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
          SpcfParamValidator.CheckIsNotNull(mEncapsulatedType, "encapsulated type");
          SpcfParamValidator.CheckIsNotNull(name, "interface name");
 
-         // Type.GetInterface returns null when nothing matches, and a wrapper around null is
-         // returned in that case rather than null.
-         return new SpcfClassImpl(mEncapsulatedType.GetInterface(name));
+         // Type.GetInterface returns null when nothing matches, and null is returned then, as
+         // SuperClass does.
+         Type t = mEncapsulatedType.GetInterface(name);
+         return t == null ? null : new SpcfClassImpl(t);
       }
       #endregion
 

@@ -40,9 +40,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Security
                 bool IdsEqual = this.Id != null && other.Id != null && this.Id.Equals(other.Id);
                 bool RealmsEqual = this.RealmId != null && other.RealmId != null && this.RealmId.Equals(other.RealmId);
                 bool NamesEqual = this.Name != null && other.Name != null && this.Name.Equals(other.Name);
-                // Roles is dereferenced without a null check, so a principal built with null roles
-                // throws here.
-                bool RolesEqual = this.Roles.Equals(other.Roles);
+                // Roles follow the same rule, so a principal built with null roles is unequal.
+                bool RolesEqual = this.Roles != null && other.Roles != null && this.Roles.Equals(other.Roles);
                 
                 return ((IdsEqual && RealmsEqual && NamesEqual == true) && RolesEqual);
             }

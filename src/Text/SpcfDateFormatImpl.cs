@@ -353,10 +353,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
 				// Note: found a valid pattern character
 				else if (patternChar == 'f')
 				{
-					// Writes the millisecond count as unpadded digits, which .NET copies
-					// literally, so 5 ms gives "5", not "005". Skipping two characters assumes the
-					// 'f' begins an "fff" run, which is the only form the compiler emits.
-					buf.Append(date.Millisecond.ToString());
+					// Writes the millisecond count as three digits, which .NET copies literally,
+					// so 5 ms gives "005". Skipping two characters assumes the 'f' begins an "fff"
+					// run, which is the only form the compiler emits.
+					buf.Append(date.Millisecond.ToString("000"));
 					i=i+2;
 				}
 				else
@@ -432,10 +432,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
 			        {
                         try
 				        {
-                           // The trailing 'Z' is dropped before the fraction is read as whole
-                           // milliseconds. So ".789Z" gives 789 and ".5Z" gives 5, matching the
-                           // unpadded digits that Format writes.
-                           milli = Int32.Parse(s.Remove(s.Length-1));
+                           // The trailing 'Z' is dropped before the fraction is read as a
+                           // fraction of a second. So ".789Z" gives 789 and ".5Z" gives 500;
+                           // digits past the milliseconds are dropped.
+                           milli = (int)(Decimal.Parse("0." + s.Remove(s.Length-1), System.Globalization.CultureInfo.InvariantCulture) * 1000);
                            dateTimeText = dateTimeText.Substring(0, mssecs); 
 				        }
 				        catch

@@ -80,9 +80,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text.RegularExpressions
         /// </summary>
         public override string Regex
         {
-            // This returns the pattern after POSIX rewriting, which can differ from the text the
-            // caller passed in.
-            get { return mPlatformSpecific.ToString(); }
+            // The text the caller passed in, before POSIX rewriting; ToSpecific has the rewritten one.
+            get { return mRegex; }
         }
 
         /// <summary>
