@@ -118,11 +118,11 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 		 * This function initializes the array that need to be returned to the application on a call to ToArray(E[] a);
 		 * 
 		 */
-		private static E[] InitializeArray<E>(E[] a, int requestdSized)
+		private static E[] InitializeArray<E>(E[] a, int requestedSize)
 		{
 			E[] buffer = a;
 			// For an empty collection, a itself is returned with all of its entries cleared.
-			if (requestdSized == 0)
+			if (requestedSize == 0)
 			{
 				if (buffer.Length > 0) // non-empty array.
 				{
@@ -133,10 +133,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 			// With a.Length 2 and a size of 5, a new array of length 5 is made. With a.Length 5
 			// and a size of 3, a is reused, slots 0..2 are filled and slots 3..4 stay at their
 			// default value.
-			if (buffer.Length < requestdSized)
+			if (buffer.Length < requestedSize)
 			{ // get a new buffer of bigger size
 			    // As we've done handling about requestedSize == 0 prior to this, it is guaranteed not to be 0.
-			    buffer = (E[]) Array.CreateInstance(a.GetType().GetElementType(), requestdSized);
+			    buffer = (E[]) Array.CreateInstance(a.GetType().GetElementType(), requestedSize);
 			}
 			else
 			{ // clear all other elements

@@ -23,7 +23,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
         {
             // Characters are written as big-endian UTF-16 so that the reader decodes them with the
             // same encoding.
-            System.Text.Encoding jframe_encoding = SpcfEncodingUtility.GetEncoding(SpcfEncoding.UTF_16BE.Encoding);
+            System.Text.Encoding jframeEncoding = SpcfEncodingUtility.GetEncoding(SpcfEncoding.UTF_16BE.Encoding);
             // Append mode creates the file if it is missing and writes after any existing content.
             if (append)
             {
@@ -34,7 +34,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
                             file.FullName,
                             FileMode.Append
                             ),
-                        jframe_encoding);
+                        jframeEncoding);
             }
             else
             {
@@ -47,12 +47,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
                             file.FullName,
                             FileMode.Create
                             ),
-                        jframe_encoding);
+                        jframeEncoding);
             }
         }
         protected void CreateSpcfBinaryFileWriter(string fileName, bool append)
         {
-            System.Text.Encoding jframe_encoding = SpcfEncodingUtility.GetEncoding(SpcfEncoding.UTF_16BE.Encoding);
+            System.Text.Encoding jframeEncoding = SpcfEncodingUtility.GetEncoding(SpcfEncoding.UTF_16BE.Encoding);
             if (append)
             {
                 this.mWriter
@@ -62,7 +62,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
                             fileName,
                             FileMode.Append
                             ),
-                        jframe_encoding);
+                        jframeEncoding);
             }
             else
             {
@@ -74,7 +74,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
                             fileName,
                             FileMode.Create
                             ),
-                        jframe_encoding);
+                        jframeEncoding);
             }
         }
 

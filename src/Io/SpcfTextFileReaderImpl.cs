@@ -261,10 +261,10 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
         {
             // Stays -1 only if the read threw; otherwise the reader's own -1 at end of stream is
             // returned unchanged.
-            int someInt = -1;
+            int character = -1;
             try
             {
-                someInt = mReader.Read();
+                character = mReader.Read();
             }
             catch (IOException e)
             {
@@ -275,7 +275,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
                 throw new SpcfIOException(e);
             }
 
-            return someInt;
+            return character;
         }
 
         /// <summary>
@@ -323,12 +323,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
         ///</summary>
         public override string ReadLine()
         {
-            string aString = null;
+            string line = null;
             try
             {
                 // Returns null at end of stream; an empty string means an empty line, so callers
                 // must test for null, not emptiness.
-                aString = mReader.ReadLine();
+                line = mReader.ReadLine();
             }
             catch (System.OutOfMemoryException e)
             {
@@ -342,7 +342,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             {
                 throw new SpcfIOException(e);
             }
-            return aString;
+            return line;
         }
     }
 }

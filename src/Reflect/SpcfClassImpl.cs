@@ -363,9 +363,9 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
 
          // ConvertTypes can leave null entries for names it cannot resolve. HandleInvokeMethod
          // then rejects them as null argTypes elements.
-         Type[] Types = ConvertTypes(argTypes, usePortabilityResolver);
+         Type[] types = ConvertTypes(argTypes, usePortabilityResolver);
 
-         return HandleInvokeMethod(null, library, fullClassName, method, args, Types, true, true,
+         return HandleInvokeMethod(null, library, fullClassName, method, args, types, true, true,
             usePortabilityResolver);
       }
 
@@ -1746,16 +1746,16 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
 
       private Type[] ConvertTypes(String[] argTypes, bool usePortabilityResolver)
       {
-         Type[] Types = null;
+         Type[] types = null;
 
          if (argTypes == null)
          {
-            Types = new Type[0];
+            types = new Type[0];
          }
          else
          {
             var numberOfTypes = argTypes.Length;
-            Types = new Type[numberOfTypes];
+            types = new Type[numberOfTypes];
             for (var i = 0; i < numberOfTypes; i++)
             {
                string className;
@@ -1787,11 +1787,11 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
 
                // An unresolved name leaves a null element here. The null is not reported at this
                // point and only surfaces when the array is used later.
-               Types[i] = aType;
+               types[i] = aType;
             }
          }
 
-         return Types;
+         return types;
       }
 
       /// <summary>

@@ -37,13 +37,13 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Security
                 SpcfPrincipalImpl other = (SpcfPrincipalImpl)o;
                 // Each field matches only when both sides are non-null and equal. A principal with
                 // a null id, realm or name therefore never equals another principal, nor itself.
-                bool IdsEqual = this.Id != null && other.Id != null && this.Id.Equals(other.Id);
-                bool RealmsEqual = this.RealmId != null && other.RealmId != null && this.RealmId.Equals(other.RealmId);
-                bool NamesEqual = this.Name != null && other.Name != null && this.Name.Equals(other.Name);
+                bool idsEqual = this.Id != null && other.Id != null && this.Id.Equals(other.Id);
+                bool realmsEqual = this.RealmId != null && other.RealmId != null && this.RealmId.Equals(other.RealmId);
+                bool namesEqual = this.Name != null && other.Name != null && this.Name.Equals(other.Name);
                 // Roles follow the same rule, so a principal built with null roles is unequal.
-                bool RolesEqual = this.Roles != null && other.Roles != null && this.Roles.Equals(other.Roles);
+                bool rolesEqual = this.Roles != null && other.Roles != null && this.Roles.Equals(other.Roles);
                 
-                return ((IdsEqual && RealmsEqual && NamesEqual == true) && RolesEqual);
+                return ((idsEqual && realmsEqual && namesEqual) && rolesEqual);
             }
             else
             {

@@ -374,17 +374,17 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
 			// example, "yyyy-MM-ddTHH:mm:ssZ" is 20 characters. On success it cuts the fraction
 			// off dateTimeText, hands the chosen pattern back in parsePattern, leaving the
 			// compiled pattern for Format as it is, and returns the milliseconds.
-			string dt = dateTimeText;
-			string s = null;
-			int mssecs = dateTimeText.IndexOf('.');
-			if (mssecs != -1)
+			string dateTimePart = dateTimeText;
+			string fraction = null;
+			int dotIndex = dateTimeText.IndexOf('.');
+			if (dotIndex != -1)
 			{
-				dt = dateTimeText.Substring(0, mssecs);
-				s = dateTimeText.Substring(mssecs + 1, dateTimeText.Length-mssecs-1);
+				dateTimePart = dateTimeText.Substring(0, dotIndex);
+				fraction = dateTimeText.Substring(dotIndex + 1, dateTimeText.Length-dotIndex-1);
 			}
 			StringBuilder pattern = new StringBuilder();
 			String regexpattern = null;
-			switch (dt.Length)
+			switch (dateTimePart.Length)
 			{
 				case 20: // "yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"
 					pattern.Append("yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'");
@@ -428,15 +428,15 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Text
 			if (regexpattern != null && Regex.IsMatch(dateTimeText, regexpattern))
 			{
                     isValid = true;
-                    if( s != null)
+                    if( fraction != null)
 			        {
                         try
 				        {
                            // The trailing 'Z' is dropped before the fraction is read as a
                            // fraction of a second. So ".789Z" gives 789 and ".5Z" gives 500;
                            // digits past the milliseconds are dropped.
-                           milli = (int)(Decimal.Parse("0." + s.Remove(s.Length-1), System.Globalization.CultureInfo.InvariantCulture) * 1000);
-                           dateTimeText = dateTimeText.Substring(0, mssecs); 
+                           milli = (int)(Decimal.Parse("0." + fraction.Remove(fraction.Length-1), System.Globalization.CultureInfo.InvariantCulture) * 1000);
+                           dateTimeText = dateTimeText.Substring(0, dotIndex); 
 				        }
 				        catch
 				        {

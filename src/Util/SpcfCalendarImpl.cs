@@ -109,8 +109,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Util
                     throw new SpcfIllegalArgumentException("year value out of range");
                 if (month > 12 || month < 1)
                     throw new SpcfIllegalArgumentException("month value out of range");
-				int t_days = mThirdPartyGregorianCalendar.GetDaysInMonth(year, month);
-                if (day > t_days || day < 1)
+				int daysInMonth = mThirdPartyGregorianCalendar.GetDaysInMonth(year, month);
+                if (day > daysInMonth || day < 1)
                      throw new SpcfIllegalArgumentException("day value out of range");
 			}
 			catch (System.ArgumentOutOfRangeException ex)
