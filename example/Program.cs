@@ -9,7 +9,7 @@ using Intuit.Spc.Foundations.PortabilitySpecific;
 using Intuit.Spc.Foundations.PortabilitySpecific.Io;
 
 /// <summary>
-/// Initializes the library and uses a few of its jobs through SpcfFactory.Instance.
+/// Initializes the library and uses a few of the objects it creates through SpcfFactory.Instance.
 /// </summary>
 public static class Program
 {

@@ -29,7 +29,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
     [Collection("Platform")]
     public class ArrayListTests
     {
-        private static void CheckListJob(SpcfArrayList<string> list)
+        private static void CheckListOperations(SpcfArrayList<string> list)
         {
             Assert.True(list.Add("b"));
             list.Add(0, "a");
@@ -67,8 +67,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
             Assert.False(SpcfSystem.RunningAsPlatformVersionString.StartsWith("3.0"));
             SpcfArrayList<string> list = Spcf.Factory.CreateArrayList<string>();
             Assert.IsType<SpcfArrayListImpl<string>>(list);
-            CheckListJob(list);
-            CheckListJob(Spcf.Factory.CreateArrayList<string>(2));
+            CheckListOperations(list);
+            CheckListOperations(Spcf.Factory.CreateArrayList<string>(2));
         }
 
         [Fact]
@@ -103,7 +103,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Tests
                 NotifyCollectionChangedAction.Replace, NotifyCollectionChangedAction.Remove,
                 NotifyCollectionChangedAction.Remove, NotifyCollectionChangedAction.Reset }, actions);
             Assert.Equal(6, propertyChanges);
-            CheckListJob(list);
+            CheckListOperations(list);
         }
 
         [Fact]
