@@ -203,8 +203,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific
         protected override string DoGenerateRandomUniqueIdString()
         {
             // This produces the lowercase dashed 36-character form, which ValidateFormat accepts.
-            String tempID = System.Guid.NewGuid().ToString();
-            return tempID;
+            return System.Guid.NewGuid().ToString();
         }
 
         /// <summary>

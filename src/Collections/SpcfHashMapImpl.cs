@@ -171,12 +171,8 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
              if( !(mThirdPartyDictionary is ICloneable))
         	   throw new SpcfUnsupportedOperationException("third party obj is not cloneable");
 
-            SpcfHashMapImpl<K, V> clonedMap;
-           
             IDictionary<K, V> clonedHash = (IDictionary<K, V>)((ICloneable)mThirdPartyDictionary).Clone();
-            clonedMap = new SpcfHashMapImpl<K, V>(clonedHash);
-
-            return clonedMap;
+            return new SpcfHashMapImpl<K, V>(clonedHash);
         }
 
         public override bool ContainsKey(K key)

@@ -196,12 +196,12 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 		
 		public override T First()
 		{
-			return (T)mThirdPartyTreeSet.Min;
+			return mThirdPartyTreeSet.Min;
 		}
 		
 		public override T Last()
 		{
-			return (T)mThirdPartyTreeSet.Max;
+			return mThirdPartyTreeSet.Max;
 		}
 		
 		public override ISpcfComparator<T> Comparator()
@@ -210,7 +210,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Collections
 			{
 				// Any exception while reading or casting the comparator yields null instead of
 				// being thrown.
-				return (ISpcfComparator<T>)mThirdPartyTreeSet.Comparator;
+				return mThirdPartyTreeSet.Comparator;
 			}
 			catch (Exception)
 			{

@@ -29,16 +29,14 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             // For example, stored bytes 00 00 00 01 are reversed to 01 00 00 00, which a
             // little-endian converter reads as 1.
             Array.Reverse(doubleBytes);
-            double doubleValue = BitConverter.Int64BitsToDouble(BitConverter.ToInt64(doubleBytes, 0));
-            return doubleValue;
+            return BitConverter.Int64BitsToDouble(BitConverter.ToInt64(doubleBytes, 0));
         }
 
         public override float ReadSingle()
         {
             byte[] floatBytes = this.ReadBytes(4);
             Array.Reverse(floatBytes);
-            float floatValue = BitConverter.ToSingle(floatBytes, 0);
-            return floatValue;
+            return BitConverter.ToSingle(floatBytes, 0);
         }
 
         public override int ReadInt32()
@@ -47,16 +45,14 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             // the converter's order.
             byte[] int32Bytes = this.ReadBytes(4);
             Array.Reverse(int32Bytes);
-            int int32Value = BitConverter.ToInt32(int32Bytes, 0);
-            return int32Value;
+            return BitConverter.ToInt32(int32Bytes, 0);
         }
 
         public override long ReadInt64()
         {
             byte[] int64Bytes = this.ReadBytes(8);
             Array.Reverse(int64Bytes);
-            long int64Value = BitConverter.ToInt64(int64Bytes, 0);
-            return int64Value;
+            return BitConverter.ToInt64(int64Bytes, 0);
         }
 
         public override short ReadInt16()
@@ -64,8 +60,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             // The same reversal applied to a two-byte short.
             byte[] int16Bytes = this.ReadBytes(2);
             Array.Reverse(int16Bytes);
-            short int16Value = BitConverter.ToInt16(int16Bytes, 0);
-            return int16Value;
+            return BitConverter.ToInt16(int16Bytes, 0);
         }
 	}
 }

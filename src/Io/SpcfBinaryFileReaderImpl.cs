@@ -86,8 +86,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             
             try
             {
-                string fileName = file.FullName;
-                this.CreateSpcfBinaryFileReader(fileName);
+                this.CreateSpcfBinaryFileReader(file.FullName);
             }
             catch (ArgumentException e)
             {

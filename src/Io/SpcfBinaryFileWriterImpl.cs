@@ -131,8 +131,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
         {
             try
             {
-                string fileName = file.FullName;
-                this.CreateSpcfBinaryFileWriter(fileName, false);
+                this.CreateSpcfBinaryFileWriter(file.FullName, false);
             }
             catch (ArgumentException e)
             {
@@ -153,8 +152,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             
             try
             {
-                string fileName = file.FullName;
-                this.CreateSpcfBinaryFileWriter(fileName, append);
+                this.CreateSpcfBinaryFileWriter(file.FullName, append);
             }
             catch (ArgumentException e)
             {

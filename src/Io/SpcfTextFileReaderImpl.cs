@@ -128,8 +128,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             {
                 // Reading FullName inside the try means a bad path from the SpcfFile is also
                 // reported as not found.
-                string fn = file.FullName;
-                CreateSpcfTextFileReader(fn, null);
+                CreateSpcfTextFileReader(file.FullName, null);
             }
             catch (System.ArgumentException e)
             {
@@ -158,8 +157,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
         {
             try
             {
-                string fn = file.FullName;
-                CreateSpcfTextFileReader(fn, encoding);
+                CreateSpcfTextFileReader(file.FullName, encoding);
             }
             catch (System.ArgumentException e)
             {

@@ -148,8 +148,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
             {
                 // Reading FullName inside the try lets a bad path from the SpcfFile be rewrapped
                 // as an IO failure as well.
-                string fn = file.FullName;
-                CreateSpcfTextFileWriter(fn, append, null);
+                CreateSpcfTextFileWriter(file.FullName, append, null);
             }
             catch (System.ArgumentException e)
             {
@@ -181,8 +180,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Io
         {
             try
             {
-                string fn = file.FullName;
-                CreateSpcfTextFileWriter(fn, append, encoding);
+                CreateSpcfTextFileWriter(file.FullName, append, encoding);
             }
             catch (System.ArgumentException e)
             {

@@ -1335,8 +1335,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
                return null;
             }
 
-            SpcfClass sc = new SpcfClassImpl(t);
-            return sc;
+            return new SpcfClassImpl(t);
          }
       }
 
@@ -1509,8 +1508,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Reflect
          }
 
          // Location is an empty string for an assembly loaded from bytes or created dynamically.
-         string loc = a.Location;    
-         return loc;
+         return a.Location;
       }
 
 

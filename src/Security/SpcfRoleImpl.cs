@@ -29,8 +29,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Security
             SpcfRoleImpl thatRole = (SpcfRoleImpl)o;
             // string.Equals compares ordinally and is case-sensitive, so "Admin" and "admin" are
             // different roles.
-            bool equals = (this.Name != null && thatRole.Name != null && this.Name.Equals(thatRole.Name));
-            return equals;
+            return (this.Name != null && thatRole.Name != null && this.Name.Equals(thatRole.Name));
          }
          // Any object that is not an SpcfRoleImpl is unequal, even another SpcfRole with the same
          // name.

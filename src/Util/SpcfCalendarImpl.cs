@@ -142,23 +142,17 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Util
 
 		protected override SpcfCalendar DoGetMaxDate()
 		{
-			SpcfCalendar max = new SpcfCalendarImpl(SpcfCalendarImpl.MaxDateValue);
-
-			return max;
+			return new SpcfCalendarImpl(SpcfCalendarImpl.MaxDateValue);
 		}
 
 		protected override SpcfCalendar DoGetMinDate()
 		{
-			SpcfCalendar min = new SpcfCalendarImpl(SpcfCalendarImpl.MinDateValue);
-
-			return min;
+			return new SpcfCalendarImpl(SpcfCalendarImpl.MinDateValue);
 		}
 
 		protected override SpcfCalendar DoGetNow()
 		{
-			SpcfCalendar now = new SpcfCalendarImpl(System.DateTime.UtcNow);
-
-			return now;
+			return new SpcfCalendarImpl(System.DateTime.UtcNow);
 		}
 
 		public override void AddDays(int days)
@@ -338,8 +332,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Util
 				SpcfCalendarImpl specificCalendar = (SpcfCalendarImpl)o;
                 System.DateTime anotherDate = specificCalendar.ToSpecific();
 
-                int result = mThirdPartyDateTime.CompareTo(anotherDate);
-				return result;
+                return mThirdPartyDateTime.CompareTo(anotherDate);
 			}
 			else
 			{
