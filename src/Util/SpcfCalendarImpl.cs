@@ -79,7 +79,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Util
 			// Truncates to whole milliseconds of 10,000 ticks, so 123,456,789 ticks become
 			// 123,450,000. This makes Equals and CompareTo agree with values built from fields.
 			// The new DateTime has Kind Unspecified.
-			mThirdPartyDateTime = new System.DateTime(dateTime.Ticks - dateTime.Ticks % 10000);
+			mThirdPartyDateTime = new System.DateTime(dateTime.Ticks - dateTime.Ticks % TimeSpan.TicksPerMillisecond);
 		}
 
 		public System.DateTime ToSpecific()
@@ -416,9 +416,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Util
                 long refTicks = refDate.Ticks;
                 long currentTicks = mThirdPartyDateTime.Ticks;
                 long deltaTicks = currentTicks - refTicks;
-                long msTimeStamp = deltaTicks / 10000;
-
-                return msTimeStamp;            
+                return deltaTicks / TimeSpan.TicksPerMillisecond;
             }
 		}
 
@@ -495,7 +493,7 @@ namespace Intuit.Spc.Foundations.PortabilitySpecific.Util
 
 		public override string ToString()
 		{
-			// "S" compiles to the millisecond value, which is written without zero padding.
+			// "S" compiles to the millisecond value, written as three digits.
 			return SpcfDateFormat.Format(this, "yyyy/MM/dd HH:mm:ss.S");
 		}
 	}
